@@ -54,10 +54,10 @@ namespace GetPhysicalMedia
 
                 // add a new <physicalMedium> tag for each physical device object
                 data += "\t<physicalMedium ";
-                // Values are inserted into single-quoted attributes unescaped, so a quote in a
-                // model name ends the attribute early. A null Model throws here.
-                data += "name='" + mo["Model"].ToString() + "' ";
-                data += "serial='" + usbDeviceSerial[0] + "' ";
+                // The model is escaped for its attribute, a missing one giving an empty name; the path's
+                // closing quote is dropped, and a generated id (three '&' parts) gives no serial.
+                data += "name='" + System.Security.SecurityElement.Escape(Convert.ToString(mo["Model"])) + "' ";
+                data += "serial='" + (usbDeviceSerial.Length > 2 ? "" : usbDeviceSerial[0].TrimEnd('\'')) + "' ";
                 data += "driveLetter='" + driveLetter + "' ";
                 data += "/>\n";
             }

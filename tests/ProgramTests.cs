@@ -21,8 +21,9 @@ namespace GetPhysicalMedia.Tests
         public void ListsEachUsbDiskWithItsSerialAndDriveLetter()
         {
             Assert.Equal("<physicalMedia>\n"
-                + "\t<physicalMedium name='SanDisk Cruzer Blade USB Device' serial='4C530001131120117084' driveLetter='F:' />\n"
-                + "\t<physicalMedium name='Kingston DataTraveler 3.0 USB Device' serial='60A44C413A8CF1B0B9390B3E' driveLetter='' />\n"
+                + "\t<physicalMedium name='SanDisk &apos;Cruzer&apos; Blade USB Device' serial='4C530001131120117084' driveLetter='F:' />\n"
+                + "\t<physicalMedium name='' serial='' driveLetter='' />\n"
+                + "\t<physicalMedium name='Card Reader' serial='058F63626420' driveLetter='' />\n"
                 + "</physicalMedia>\n\n", Run(AppContext.BaseDirectory + "../../../../stubs/wmi.xml"));
         }
 
